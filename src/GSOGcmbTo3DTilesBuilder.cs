@@ -1,0 +1,103 @@
+using TORVORIO;
+using ZalveTia.Geometry;
+using ZalveTia.Augment;
+using System;
+using System.Collections.Generic;
+using System.Security;
+using System.Runtime.InteropServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.ExceptionServices;
+using System.Security.Permissions;
+
+namespace ZalveTia.Builder
+{
+   public partial class GSOGcmbTo3DTilesBuilder : IDisposable
+    {
+        /// <summary>
+        /// Native builder used unchecked by every member; do not call them after disposal.
+        /// </summary>
+        unsafe TORVORIO.GSGcmbTo3DTilesBuilder* m_pGcmbTo3DTilesBuilder;
+
+        /// <summary>获取或设置剖分最小级别
+        ///
+        /// </summary>
+
+        public unsafe int MinLevel
+        {
+
+            get
+            {
+                var result = Module1.ask(m_pGcmbTo3DTilesBuilder);
+                GC.KeepAlive(this);
+                return result;
+            }
+            set
+            {
+                Module1.asj(m_pGcmbTo3DTilesBuilder, value);
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>获取或设置剖分最大级别
+        ///
+        /// </summary>
+        public unsafe int MaxLevel
+        {
+
+            get
+            {
+                var result = Module1.asi(m_pGcmbTo3DTilesBuilder);
+                GC.KeepAlive(this);
+                return result;
+            }
+            set
+            {
+                Module1.ash(m_pGcmbTo3DTilesBuilder, value);
+                GC.KeepAlive(this);
+            }
+        }
+
+
+        [return:MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Build()
+        {
+            // Nonzero from the native build means success.
+            var result = Module1.asl(m_pGcmbTo3DTilesBuilder) != 0;
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        /// <summary>
+        /// Stored but not read by any member shown.
+        /// </summary>
+        ulong m_eventID;
+
+        /// <summary>
+        /// Static, shared by all instances and raised with a null sender.
+        /// </summary>
+        protected static BIDGetProgressInfoEventHandler m_BIDGetProgressInfoEvent;
+        public event BIDGetProgressInfoEventHandler BIDGetProgressInfoEvent { add { m_BIDGetProgressInfoEvent = (BIDGetProgressInfoEventHandler)Delegate.Combine(m_BIDGetProgressInfoEvent, value); GC.KeepAlive(this); } remove { m_BIDGetProgressInfoEvent = (BIDGetProgressInfoEventHandler)Delegate.Remove(m_BIDGetProgressInfoEvent, value); GC.KeepAlive(this); } }
+        internal static void OnBIDGetProgressInfo(BIDGetProgressInfoEventArgs args)
+        {
+            if (m_BIDGetProgressInfoEvent != null) m_BIDGetProgressInfoEvent(null, args);
+        }
+
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        {
+            // Only frees on explicit Dispose; the false path releases nothing.
+            if (bDisposing) Cleanup();
+        }
+
+        /// <summary>释放所有资源
+        ///
+        /// </summary>
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+
+    }
+}
