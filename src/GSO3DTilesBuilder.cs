@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
-using ZalveTia.Geometry;
 
 namespace ZalveTia.Builder
 {
@@ -27,6 +26,26 @@ namespace ZalveTia.Builder
         /// Returned by EventID; nothing in this class assigns it.
         /// </summary>
         ulong m_eventID;
+
+        /// <summary>由源模型文件和输出文件夹创建3DTiles构建器
+        ///
+        /// </summary>
+        public unsafe GSO3DTilesBuilder(string sourceFile, string outputFolder)
+        {
+            var pHandle = (GS3DTilesBuilder*)Module1.@new((ulong)sizeof(GS3DTilesBuilder));
+            m_p3DTilesBuilder = Module1.GS3DTilesBuilder_ctor(pHandle, sourceFile, outputFolder);
+        }
+
+        private unsafe void Cleanup()
+        {
+            if (m_p3DTilesBuilder != null)
+            {
+                var pHandle = m_p3DTilesBuilder;
+                Module1.GS3DTilesBuilder_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GS3DTilesBuilder));
+            }
+            m_p3DTilesBuilder = null;
+        }
 
         /// <summary>
         /// Cast straight to the native enum, so member order must match it: TC_NONE 0, TC_DXT 1,

@@ -17,6 +17,25 @@ namespace ZalveTia.Builder
        /// Native importer; Escape returns false while this is null.
        /// </summary>
        private protected unsafe GSC.GSBatchImportLAS*  m_pBatchImportLAS;
+
+       /// <summary>
+       /// 创建LAS点云批量导入器
+       /// </summary>
+       public unsafe GSOBatchImportLAS()
+       {
+           m_pBatchImportLAS = GSC.GSBatchImportLAS_new();
+       }
+
+       private unsafe void dispose()
+       {
+           GSC.GSBatchImportLAS* handle = m_pBatchImportLAS;
+           if (handle != null)
+           {
+               GSC.GSBatchImportLAS_del(handle);
+           }
+           m_pBatchImportLAS = null;
+           GC.KeepAlive(this);
+       }
      
         /// <summary>
         /// 是否终止导入

@@ -54,6 +54,27 @@ namespace ZalveTia.Builder
        private protected string m_GetStorePath;
        private protected bool m_bEscape = false;
 
+       /// <summary>
+       /// 由LOB数据路径和保存路径创建导入器
+       /// </summary>
+       public unsafe GSOBatchImportLOB(string inputPath, string storePath)
+       {
+           m_GetImputPath = inputPath;
+           m_GetStorePath = storePath;
+           m_pBatchLOBImporter = GSC.GSBatchLOBImporter_new(inputPath, storePath);
+       }
+
+       private unsafe void dispose()
+       {
+           GSC.GSBatchLOBImporter* handle = m_pBatchLOBImporter;
+           if (handle != null)
+           {
+               GSC.GSBatchLOBImporter_del(handle);
+           }
+           m_pBatchLOBImporter = null;
+           GC.KeepAlive(this);
+       }
+
 
 
        /// <summary>

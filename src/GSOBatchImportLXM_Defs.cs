@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using ZalveTia.Data;
-using ZalveTia.Utils;
 
 namespace ZalveTia.Builder
 {

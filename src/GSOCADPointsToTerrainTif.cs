@@ -1,6 +1,4 @@
 using TORVORIO;
-using ZalveTia.Geometry;
-using ZalveTia.Augment;
 using System;
 using System.Collections.Generic;
 using System.Security;
@@ -33,6 +31,17 @@ namespace ZalveTia.Builder
         private void Cleanup()
         {
             Destroy();
+        }
+
+        private unsafe void Destroy()
+        {
+            if (m_CadToTifConvertor != null)
+            {
+                var pHandle = m_CadToTifConvertor;
+                Module1.GSCADPointsToTerrainTif_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(TORVORIO.GSCADPointsToTerrainTif));
+            }
+            m_CadToTifConvertor = null;
         }
 
         /// <summary>输入CAD文件路径

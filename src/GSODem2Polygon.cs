@@ -1,6 +1,4 @@
 using TORVORIO;
-using ZalveTia.Augment;
-using ZalveTia.Geometry;
 using System;
 using System.Security;
 using System.Runtime.InteropServices;
@@ -19,6 +17,15 @@ namespace ZalveTia.Builder
         /// Native converter; set to null once freed so repeated Destroy calls are harmless.
         /// </summary>
         unsafe TORVORIO.GSDem2Polygon* m_pDem2Polygon;
+
+        /// <summary>由高程图文件和输出文件创建转换器
+        ///
+        /// </summary>
+        public unsafe GSODem2Polygon(string demFile, string outputFile)
+        {
+            var pHandle = (TORVORIO.GSDem2Polygon*)Module1.@new(96UL);
+            m_pDem2Polygon = Module1.GSDem2Polygon_ctor(pHandle, demFile, outputFile);
+        }
 
         private void Cleanup()
         {

@@ -1,6 +1,4 @@
 using TORVORIO;
-using ZalveTia.Augment;
-using ZalveTia.Geometry;
 using System;
 using System.Security;
 using System.Runtime.InteropServices;
@@ -17,6 +15,26 @@ namespace ZalveTia.Builder
         /// when it is null.
         /// </summary>
         private protected unsafe TORVORIO.GSDigFillAnalyseBaseFile* m_pDigFillAnalyseBaseFile;
+
+        /// <summary>创建挖填方分析基础文件
+        ///
+        /// </summary>
+        public unsafe GSODigFillAnalyseBaseFile()
+        {
+            var pHandle = (GSDigFillAnalyseBaseFile*)Module1.@new((ulong)sizeof(GSDigFillAnalyseBaseFile));
+            m_pDigFillAnalyseBaseFile = Module1.GSDigFillAnalyseBaseFile_ctor(pHandle);
+        }
+
+        private unsafe void Cleanup()
+        {
+            if (m_pDigFillAnalyseBaseFile != null)
+            {
+                var pHandle = m_pDigFillAnalyseBaseFile;
+                Module1.GSDigFillAnalyseBaseFile_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GSDigFillAnalyseBaseFile));
+            }
+            m_pDigFillAnalyseBaseFile = null;
+        }
 
         /// <summary>获取或设置剖分样品点数量
         ///

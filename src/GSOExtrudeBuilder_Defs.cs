@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using ZalveTia.Data.Geometries;
 using ZalveTia.Data;
 
 namespace ZalveTia.Builder

@@ -1,6 +1,4 @@
 using TORVORIO;
-using ZalveTia.Geometry;
-using ZalveTia.Augment;
 using System;
 using System.Collections.Generic;
 using System.Security;
@@ -17,6 +15,26 @@ namespace ZalveTia.Builder
         /// Native builder used unchecked by every member; do not call them after disposal.
         /// </summary>
         unsafe TORVORIO.GSGcmbTo3DTilesBuilder* m_pGcmbTo3DTilesBuilder;
+
+        /// <summary>由GCMB文件和输出文件夹创建3DTiles构建器
+        ///
+        /// </summary>
+        public unsafe GSOGcmbTo3DTilesBuilder(string gcmbFile, string outputFolder)
+        {
+            var pHandle = (GSGcmbTo3DTilesBuilder*)Module1.@new((ulong)sizeof(GSGcmbTo3DTilesBuilder));
+            m_pGcmbTo3DTilesBuilder = Module1.GSGcmbTo3DTilesBuilder_ctor(pHandle, gcmbFile, outputFolder);
+        }
+
+        private unsafe void Cleanup()
+        {
+            if (m_pGcmbTo3DTilesBuilder != null)
+            {
+                var pHandle = m_pGcmbTo3DTilesBuilder;
+                Module1.GSGcmbTo3DTilesBuilder_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GSGcmbTo3DTilesBuilder));
+            }
+            m_pGcmbTo3DTilesBuilder = null;
+        }
 
         /// <summary>获取或设置剖分最小级别
         ///

@@ -15,6 +15,15 @@ namespace ZalveTia.Builder
         private unsafe GSC.GSImageCacheBuilder* m_pImageCacheBuilder;
         private CacheImageType m_imageType;
 
+        /// <summary>
+        /// 由源影像路径、输出路径和缓存类型创建缓存构建器
+        /// </summary>
+        public unsafe GSOImageCacheBuilder(string sourcePath, string outputPath, CacheImageType imageType)
+        {
+            m_imageType = imageType;
+            m_pImageCacheBuilder = GSC.GSImageCacheBuilder_new(sourcePath, outputPath, imageType);
+        }
+
         private void destroy()
         {
             dispose();

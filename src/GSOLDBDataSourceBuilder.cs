@@ -1,8 +1,4 @@
 using TORVORIO;
-using TORVORIO.IO;
-using ZalveTia.Augment;
-using ZalveTia.Geometry;
-using ZalveTia.Engine;
 using System;
 using System.Collections.Generic;
 using System.Security;
@@ -24,6 +20,26 @@ namespace ZalveTia.Builder
         private protected bool m_bEscape;
 
         private protected ulong m_eventID;
+
+        /// <summary>创建输出到LDB文件的打包器
+        ///
+        /// </summary>
+        public unsafe GSOLDBDataSourceBuilder(string ldbFile)
+        {
+            var pHandle = (GSLDBDataSourceBuilder*)Module1.@new((ulong)sizeof(GSLDBDataSourceBuilder));
+            m_LDBBuilder = Module1.GSLDBDataSourceBuilder_ctor(pHandle, ldbFile);
+        }
+
+        private unsafe void Cleanup()
+        {
+            if (m_LDBBuilder != null)
+            {
+                var pHandle = m_LDBBuilder;
+                Module1.GSLDBDataSourceBuilder_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GSLDBDataSourceBuilder));
+            }
+            m_LDBBuilder = null;
+        }
         /// <summary>
         /// Both progress delegates are static, so subscribers receive events from every instance,
         /// with a null sender.

@@ -1,5 +1,4 @@
 using TORVORIO;
-using ZalveTia.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Security;
@@ -17,9 +16,29 @@ namespace ZalveTia.Builder
         /// </summary>
         unsafe TORVORIO.GSLRPToMBT* _LRPToMBT;
 
+        /// <summary>
+        /// 由LRP数据路径和MBT文件创建转换器
+        /// </summary>
+        public unsafe GSOLRPToMBT(string lrpPath, string mbtFile)
+        {
+            var pHandle = (GSLRPToMBT*)Module1.@new((ulong)sizeof(GSLRPToMBT));
+            _LRPToMBT = Module1.GSLRPToMBT_ctor(pHandle, lrpPath, mbtFile);
+        }
+
         private void Cleanup()
         {
             Destroy();
+        }
+
+        private unsafe void Destroy()
+        {
+            if (_LRPToMBT != null)
+            {
+                var pHandle = _LRPToMBT;
+                Module1.GSLRPToMBT_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GSLRPToMBT));
+            }
+            _LRPToMBT = null;
         }
 
         /// <summary>

@@ -14,6 +14,14 @@ namespace ZalveTia.Builder
         /// </summary>
         private unsafe GSC.GSLRPToTif* _lrpToTif;
 
+        /// <summary>
+        /// 由LRP数据路径和TIF文件创建转换器
+        /// </summary>
+        public unsafe GSOLRPToTif(string lrpPath, string tifFile)
+        {
+            _lrpToTif = GSC.GSLRPToTif_new(lrpPath, tifFile);
+        }
+
         private void destroy()
         {
             dispose();

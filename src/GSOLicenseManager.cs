@@ -14,5 +14,16 @@ namespace ZalveTia.Builder
         {
         }
 
+        /// <summary>检查许可；引擎拒绝时抛出 LicenseException
+        ///
+        /// </summary>
+        public static void CheckLicense()
+        {
+            if (!Module1.CheckLicense())
+            {
+                throw new System.ComponentModel.LicenseException(typeof(GSOLicenseManager));
+            }
+        }
+
     }//end of GSOLicenseManager
 }

@@ -1,5 +1,4 @@
 using TORVORIO;
-using ZalveTia.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Security;
@@ -17,9 +16,29 @@ namespace ZalveTia.Builder
         /// </summary>
         unsafe TORVORIO.GSMBTToLRP* _MBTToLRP;
 
+        /// <summary>
+        /// 由MBT文件和LRP数据路径创建转换器
+        /// </summary>
+        public unsafe GSOMBTToLRP(string mbtFile, string lrpPath)
+        {
+            var pHandle = (GSMBTToLRP*)Module1.@new((ulong)sizeof(GSMBTToLRP));
+            _MBTToLRP = Module1.GSMBTToLRP_ctor(pHandle, mbtFile, lrpPath);
+        }
+
         private void Cleanup()
         {
             Destroy();
+        }
+
+        private unsafe void Destroy()
+        {
+            if (_MBTToLRP != null)
+            {
+                var pHandle = _MBTToLRP;
+                Module1.GSMBTToLRP_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GSMBTToLRP));
+            }
+            _MBTToLRP = null;
         }
 
         /// <summary>

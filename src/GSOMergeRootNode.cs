@@ -16,12 +16,34 @@ namespace ZalveTia.Builder
 
         private protected string m_ImputFilePath;
         private protected string m_SaveFilePath;
+        private protected int m_iTriangleNum = 0;
         /// <summary>
-        /// One backing value is shared by TraingleNum, TextureWidth and TextureHeight, so the
-        /// getters return whichever value was set last.
+        /// One backing value is shared by TextureWidth and TextureHeight, since the engine takes one
+        /// texture size, so both getters return whichever of the two was set last.
         /// </summary>
         private protected int m_iNum = 0;
         private protected bool m_bEscape = false;
+
+        /// <summary>
+        /// 由输入文件路径和保存文件路径创建根节点合并器
+        /// </summary>
+        public unsafe GSOMergeRootNode(string inputFilePath, string saveFilePath)
+        {
+            m_ImputFilePath = inputFilePath;
+            m_SaveFilePath = saveFilePath;
+            m_pMergeRootNode = GSC.GSMergeOpRoot_new(inputFilePath, saveFilePath);
+        }
+
+        private unsafe void dispose()
+        {
+            GSC.GSMergeOpRoot* handle = m_pMergeRootNode;
+            if (handle != null)
+            {
+                GSC.GSMergeOpRoot_del(handle);
+            }
+            m_pMergeRootNode = null;
+            GC.KeepAlive(this);
+        }
 
         /// <summary>
         /// 获取文件路径
@@ -53,11 +75,11 @@ namespace ZalveTia.Builder
         {
             get
             {
-                return m_iNum;
+                return m_iTriangleNum;
             }
             set
             {
-                m_iNum = value;
+                m_iTriangleNum = value;
                 // Passes one value as both the minimum and maximum triangle size.
                 GSC.GSMergeOpRoot_SetMinMaxTriangleSize(m_pMergeRootNode, value);
                 GC.KeepAlive(this);

@@ -15,9 +15,30 @@ namespace ZalveTia.Builder
         /// </summary>
         private unsafe GSC.GSModelConvertor* m_pModelConvetor = null;
 
+        /// <summary>
+        /// 由模型文件和输出文件创建模型转换器
+        /// </summary>
+        public unsafe GSOModelConvertor(string modelFile, string outputFile)
+        {
+            m_pModelConvetor = GSC.GSModelConvertor_new(modelFile, outputFile);
+        }
+
         private void destroy()
         {
             dispose();
+        }
+
+        private unsafe void dispose()
+        {
+            GSC.GSModelConvertor* source = m_pModelConvetor;
+            m_pModelConvetor = null;
+
+            if (source != null)
+            {
+                GSC.GSModelConvertor_del(source);
+            }
+
+            GC.KeepAlive(this);
         }
 
         /// <summary>

@@ -25,9 +25,30 @@ namespace ZalveTia.Builder
         private bool m_bEscape = false;
         private ulong m_eventID;
 
+        /// <summary>
+        /// 由LAS点云文件和输出文件夹创建3DTiles构建器
+        /// </summary>
+        public unsafe GSOPointCloudTo3DTilesBuilder(string lasFile, string outputFolder)
+        {
+            m_lasTo3Dtiles = GSC.GSPointCloudTo3DTilesBuilder_new(lasFile, outputFolder);
+        }
+
         private void destroy()
         {
             dispose();
+        }
+
+        private unsafe void dispose()
+        {
+            GSC.GSPointCloudTo3DTilesBuilder* source = m_lasTo3Dtiles;
+            m_lasTo3Dtiles = null;
+
+            if (source != null)
+            {
+                GSC.GSPointCloudTo3DTilesBuilder_del(source);
+            }
+
+            GC.KeepAlive(this);
         }
 
         /// <summary>

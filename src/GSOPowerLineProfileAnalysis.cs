@@ -14,6 +14,27 @@ namespace ZalveTia.Builder
         private unsafe GSC.GSPowerLineProfileAnalysis* m_pBuilder = null;
 
         /// <summary>
+        /// 由LAS点云文件和输出文件创建分析器
+        /// </summary>
+        public unsafe GSOPowerLineProfileAnalysis(string lasFile, string outputFile)
+        {
+            m_pBuilder = GSC.GSPowerLineProfileAnalysis_new(lasFile, outputFile);
+        }
+
+        private unsafe void dispose()
+        {
+            GSC.GSPowerLineProfileAnalysis* source = m_pBuilder;
+            m_pBuilder = null;
+
+            if (source != null)
+            {
+                GSC.GSPowerLineProfileAnalysis_del(source);
+            }
+
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
         /// 开启输电线路安全距离分析
         /// </summary>
         /// <returns>成功-true / 失败-false</returns>

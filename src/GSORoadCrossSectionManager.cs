@@ -29,7 +29,7 @@ namespace ZalveTia.Builder
        {
            // The licence check runs before the native object is created, so no native object is
            // allocated when it fails.
-           ZalveTia.GSOLicenseManager.CheckLicense();
+           ZalveTia.Builder.GSOLicenseManager.CheckLicense();
            // m_bDisposable marks that this wrapper created, and therefore owns, the native object.
            _analysisCutFill = GSC.GSRoadCrossSectionManager_new();
            m_bDisposable = true;

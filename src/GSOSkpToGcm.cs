@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
-using ZalveTia.Geometry;
 
 namespace ZalveTia.Builder
 {
@@ -18,9 +17,29 @@ namespace ZalveTia.Builder
         /// </summary>
         unsafe TORVORIO.GSSkpToGcm* _skpToGcm;
 
+        /// <summary>由SKP文件和GCM文件创建转换器
+        ///
+        /// </summary>
+        public unsafe GSOSkpToGcm(string skpFile, string gcmFile)
+        {
+            var pHandle = (GSSkpToGcm*)Module1.@new((ulong)sizeof(GSSkpToGcm));
+            _skpToGcm = Module1.GSSkpToGcm_ctor(pHandle, skpFile, gcmFile);
+        }
+
         private void Cleanup()
         {
             Destroy();
+        }
+
+        private unsafe void Destroy()
+        {
+            if (_skpToGcm != null)
+            {
+                var pHandle = _skpToGcm;
+                Module1.GSSkpToGcm_dtor(pHandle);
+                Module1.@delete(pHandle, (ulong)sizeof(GSSkpToGcm));
+            }
+            _skpToGcm = null;
         }
 
         /// <summary>检测中止状态
