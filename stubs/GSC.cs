@@ -166,6 +166,17 @@ internal static unsafe class GSC
 
     internal static T* New<T>() where T : unmanaged => (T*)NativeMemory.AllocZeroed((nuint)sizeof(T));
 
+    /// <summary>
+    /// Keeps a four-parameter transform: planar shift, rotation and scale.
+    /// </summary>
+    internal static void Set4Param(double* param, double deltaX, double deltaY, double rotate, double scale)
+    {
+        param[0] = deltaX;
+        param[1] = deltaY;
+        param[2] = rotate;
+        param[3] = scale;
+    }
+
     // GSBuilderDataProcessor
     internal static byte GSBuilderDataProcessor_GetEscape(GSBuilderDataProcessor* p) => p->Base.Escape;
 
@@ -229,13 +240,7 @@ internal static unsafe class GSC
     internal static void GSPointCloudTo3DTilesBuilder_SourceFileIsLonLat(GSPointCloudTo3DTilesBuilder* p, bool value) => p->SourceFileIsLonLat = value;
     internal static void GSPointCloudTo3DTilesBuilder_SetSRS(GSPointCloudTo3DTilesBuilder* p, int epsg) => p->SRS = epsg;
 
-    internal static void GSPointCloudTo3DTilesBuilder_SetEllipsoidTrans4Param(GSPointCloudTo3DTilesBuilder* p, double deltaX, double deltaY, double rotate, double scale)
-    {
-        p->EllipsoidTrans4Param[0] = deltaX;
-        p->EllipsoidTrans4Param[1] = deltaY;
-        p->EllipsoidTrans4Param[2] = rotate;
-        p->EllipsoidTrans4Param[3] = scale;
-    }
+    internal static void GSPointCloudTo3DTilesBuilder_SetEllipsoidTrans4Param(GSPointCloudTo3DTilesBuilder* p, double deltaX, double deltaY, double rotate, double scale) => Set4Param(p->EllipsoidTrans4Param, deltaX, deltaY, rotate, scale);
 
     internal static void GSPointCloudTo3DTilesBuilder_Start(GSPointCloudTo3DTilesBuilder* p, bool value) => p->Base.Run(p->Base.SourcePath, GSOPointCloudTo3DTilesBuilder.OnBIDGetProgressInfo);
     internal static int GSPointCloudTo3DTilesBuilder_End(GSPointCloudTo3DTilesBuilder* p) => p->Base.Progress == 100 ? 1 : 0;

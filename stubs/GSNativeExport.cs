@@ -59,19 +59,13 @@ internal static unsafe class GSNativeExport
 
     internal static void GSBatchRasterImporter_SetEllipsoidTrans4Param(GSC.GSBatchRasterImporter* p, double deltaX, double deltaY, double rotate, double scale)
     {
-        p->EllipsoidTrans4Param[0] = deltaX;
-        p->EllipsoidTrans4Param[1] = deltaY;
-        p->EllipsoidTrans4Param[2] = rotate;
-        p->EllipsoidTrans4Param[3] = scale;
+        GSC.Set4Param(p->EllipsoidTrans4Param, deltaX, deltaY, rotate, scale);
         p->HasEllipsoidTransParam = 1;
     }
 
     internal static void GSBatchRasterImporter_SetEllipsoidTrans4InvertParam(GSC.GSBatchRasterImporter* p, double deltaX, double deltaY, double rotate, double scale)
     {
-        p->EllipsoidTrans4InvertParam[0] = deltaX;
-        p->EllipsoidTrans4InvertParam[1] = deltaY;
-        p->EllipsoidTrans4InvertParam[2] = rotate;
-        p->EllipsoidTrans4InvertParam[3] = scale;
+        GSC.Set4Param(p->EllipsoidTrans4InvertParam, deltaX, deltaY, rotate, scale);
         p->HasEllipsoidTransParam = 1;
     }
 

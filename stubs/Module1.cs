@@ -39,13 +39,7 @@ internal static unsafe class Module1
     internal static void aqw(GS3DTilesBuilder* p, bool value) => p->UseAddRefine = value;
     internal static void aqx(GS3DTilesBuilder* p, enumUnit value) => p->UnitType = value;
 
-    internal static void aqy(GS3DTilesBuilder* p, double deltaX, double deltaY, double rotate, double scale)
-    {
-        p->EllipsoidTrans4Param[0] = deltaX;
-        p->EllipsoidTrans4Param[1] = deltaY;
-        p->EllipsoidTrans4Param[2] = rotate;
-        p->EllipsoidTrans4Param[3] = scale;
-    }
+    internal static void aqy(GS3DTilesBuilder* p, double deltaX, double deltaY, double rotate, double scale) => GSC.Set4Param(p->EllipsoidTrans4Param, deltaX, deltaY, rotate, scale);
 
     internal static int arc(GS3DTilesBuilder* p) => p->Base.Run(p->Base.SourcePath, GSO3DTilesBuilder.OnBIDGetProgressInfo);
 
