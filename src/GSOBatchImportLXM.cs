@@ -14,7 +14,7 @@ namespace ZalveTia.Builder
             m_pBacheImportLXMToCache = GSNativeExport.GSBacheImportLXMToCache_new(lxmFile, prjPath, saveFilePath);
         }
 
-        unsafe private void PurelyConveyer_Destructor()
+        unsafe private void Destroy()
         {
             GSC.GSBacheImportLXMToCache* handle = m_pBacheImportLXMToCache;
             if (handle != null)

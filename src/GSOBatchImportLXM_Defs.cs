@@ -293,14 +293,14 @@ namespace ZalveTia.Builder
         /// <summary>
         /// 不要直接调用此方法
         /// </summary>
-        /// <param name="A_0"></param>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        /// <param name="disposing"></param>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Native release happens only on the explicit Dispose path; a false argument releases
             // nothing.
-            if (A_0)
+            if (disposing)
             {
-                PurelyConveyer_Destructor();
+                Destroy();
             }
         }
 

@@ -13,7 +13,7 @@ namespace ZalveTia.Builder
             m_pBatchMergeRaster = GSNativeExport.GSRasterMerge_new(sourceFolder, saveFilePath);
         }
 
-        unsafe private void PurelyConveyer_Destructor()
+        unsafe private void Destroy()
         {
             GSC.GSRasterMerge* handle = m_pBatchMergeRaster;
             if (handle != null)

@@ -201,11 +201,11 @@ namespace ZalveTia.Builder
         /// <summary>
         /// Releases native state only when called with true.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
-                PurelyConveyer_Destructor();
+                Destroy();
             }
         }
 

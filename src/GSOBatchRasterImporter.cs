@@ -15,7 +15,7 @@ namespace ZalveTia.Builder
             m_arrBandIndexes = new List<int>();
         }
 
-        unsafe private void PurelyConveyer_Destructor()
+        unsafe private void Destroy()
         {
             GSC.GSBatchRasterImporter* handle = m_pBatchRasterImporter;
             if (handle != null)

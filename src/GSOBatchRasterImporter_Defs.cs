@@ -15,11 +15,11 @@ namespace ZalveTia.Builder
         /// </summary>
         unsafe private GSC.GSBatchRasterImporter* m_pBatchRasterImporter;
 
-        unsafe private GSC.cj* m_pListRasterDataAccessor;
+        unsafe private GSC.RasterDataAccessorList* m_pListRasterDataAccessor;
 
-        unsafe private GSC.cd* m_pListSavePath;
+        unsafe private GSC.PathList* m_pListSavePath;
 
-        unsafe private GSC.cd* m_pListSrcPath;
+        unsafe private GSC.PathList* m_pListSrcPath;
 
         unsafe private GSC.GSFeatureList* m_pFeatureList;
 
@@ -658,11 +658,11 @@ namespace ZalveTia.Builder
         /// the process unobserved.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
-                PurelyConveyer_Destructor();
+                Destroy();
             }
         }
 

@@ -15,7 +15,7 @@ namespace ZalveTia.Builder
         /// <summary>
         /// Frees the native builder only when this wrapper owns it.
         /// </summary>
-        unsafe private void PurelyConveyer_Destructor()
+        unsafe private void Destroy()
         {
             GSC.GSExtrudeBuilder* handle = m_pExtrudeBuilder;
             if (handle != null && m_bDisposable)

@@ -35,7 +35,7 @@ namespace ZalveTia.Builder
         /// </summary>
         private void WillClearResource()
         {
-            PurelyConveyer_Destructor();
+            Destroy();
         }
 
         /// <summary>
@@ -111,11 +111,11 @@ namespace ZalveTia.Builder
         #region Dispose releated Methods
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Both branches release the native builder, so finalization also releases it, unlike
             // the other builders here.
-            if (A_0)
+            if (disposing)
             {
                 this.WillClearResource();
             }

@@ -97,13 +97,16 @@ internal static unsafe class GSC
     }
 
     /// <summary>
-    /// Raster data accessor list and path list of the raster importer; nothing creates them.
+    /// Raster data accessor list of the raster importer; nothing creates it.
     /// </summary>
-    internal struct cj
+    internal struct RasterDataAccessorList
     {
     }
 
-    internal struct cd
+    /// <summary>
+    /// Path list of the raster importer; nothing creates it.
+    /// </summary>
+    internal struct PathList
     {
     }
 
