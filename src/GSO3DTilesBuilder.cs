@@ -68,13 +68,13 @@ namespace ZalveTia.Builder
 
             get
             {
-                var result = Module1.aqn((GS3DTilesBuilder*)m_p3DTilesBuilder);
+                var result = Module1.aqn(m_p3DTilesBuilder);
                 GC.KeepAlive(this);
                 return result;
             }
             set
             {
-                Module1.aqm((GS3DTilesBuilder*)m_p3DTilesBuilder, value);
+                Module1.aqm(m_p3DTilesBuilder, value);
                 GC.KeepAlive(this);
             }
         }
@@ -87,13 +87,13 @@ namespace ZalveTia.Builder
 
             get
             {
-                var result = Module1.aqp((GS3DTilesBuilder*)m_p3DTilesBuilder);
+                var result = Module1.aqp(m_p3DTilesBuilder);
                 GC.KeepAlive(this);
                 return result;
             }
             set
             {
-                Module1.aqo((GS3DTilesBuilder*)m_p3DTilesBuilder, value);
+                Module1.aqo(m_p3DTilesBuilder, value);
                 GC.KeepAlive(this);
             }
         }
@@ -105,14 +105,14 @@ namespace ZalveTia.Builder
         {
           [return:MarshalAs(UnmanagedType.U1)] get
             {
-                var result = Module1.aqr((GS3DTilesBuilder*)m_p3DTilesBuilder) != 0;
+                var result = Module1.aqr(m_p3DTilesBuilder) != 0;
                 GC.KeepAlive(this);
                 return result;
             }
           [param:MarshalAs(UnmanagedType.U1)] set
             {
                 // The native side takes a byte, so true is sent as 1 and false as 0.
-                Module1.aqq((GS3DTilesBuilder*)m_p3DTilesBuilder, value?(byte)1:(byte)0);
+                Module1.aqq(m_p3DTilesBuilder, value?(byte)1:(byte)0);
                 GC.KeepAlive(this);
             }
         }
@@ -126,7 +126,7 @@ namespace ZalveTia.Builder
             // Write-only; the value cannot be read back through this wrapper.
             set
             {
-                Module1.aqs((GS3DTilesBuilder*)m_p3DTilesBuilder, value);
+                Module1.aqs(m_p3DTilesBuilder, value);
                 GC.KeepAlive(this);
             }
         }
@@ -142,7 +142,7 @@ namespace ZalveTia.Builder
             set
             {
                 // Passed by numeric value, so reordering this enum changes the compression chosen.
-                Module1.aqt((GS3DTilesBuilder*)m_p3DTilesBuilder, (TORVORIO.TextureCompressionType)value);
+                Module1.aqt(m_p3DTilesBuilder, (TORVORIO.TextureCompressionType)value);
                 GC.KeepAlive(this);
             }
         }
@@ -157,7 +157,7 @@ namespace ZalveTia.Builder
             {
                 // Write-only EPSG code for the output ellipsoid coordinates, handed to the native
                 // builder unchanged.
-                Module1.arf((GS3DTilesBuilder*)m_p3DTilesBuilder, value);
+                Module1.arf(m_p3DTilesBuilder, value);
                 GC.KeepAlive(this);
             }
         }
@@ -180,7 +180,7 @@ namespace ZalveTia.Builder
         public unsafe bool build()
         {
             // A nonzero native result is reported as success.
-            var result = Module1.arc((GS3DTilesBuilder*)m_p3DTilesBuilder) != 0;
+            var result = Module1.arc(m_p3DTilesBuilder) != 0;
             GC.KeepAlive(this);
             return result;
         }
@@ -192,13 +192,13 @@ namespace ZalveTia.Builder
         {
           [return:MarshalAs(UnmanagedType.U1)] get
             {
-                var result = Module1.aqv((GS3DTilesBuilder*)m_p3DTilesBuilder);
+                var result = Module1.aqv(m_p3DTilesBuilder);
                 GC.KeepAlive(this);
                 return result;
             }
           [param:MarshalAs(UnmanagedType.U1)] set
             {
-                Module1.aqw((GS3DTilesBuilder*)m_p3DTilesBuilder, value);
+                Module1.aqw(m_p3DTilesBuilder, value);
                 GC.KeepAlive(this);
             }
         }
@@ -214,7 +214,7 @@ namespace ZalveTia.Builder
 
             // Zero is treated as inches; any unit not listed maps to meters, unlike GSOSkpToGcm,
             // which defaults to inches.
-            if (unitType == 0)
+            if (unitType == Enum_UnitType.Units_Inches)
                 sUnitType = enumUnit.Unit_Inch;
             else if (unitType == Enum_UnitType.Units_Meters)
                 sUnitType = enumUnit.Unit_Meter;
@@ -225,7 +225,7 @@ namespace ZalveTia.Builder
                else
                 sUnitType = enumUnit.Unit_Meter;
 
-            Module1.aqx((GS3DTilesBuilder*)m_p3DTilesBuilder, sUnitType);
+            Module1.aqx(m_p3DTilesBuilder, sUnitType);
             GC.KeepAlive(this);
         }
 
@@ -250,7 +250,7 @@ namespace ZalveTia.Builder
             // Unlike the other setters, this one silently does nothing once the handle is null.
             if (m_p3DTilesBuilder != null)
             {
-                Module1.aqy((GS3DTilesBuilder*)m_p3DTilesBuilder, deltaX, deltaY, rotate, scale);
+                Module1.aqy(m_p3DTilesBuilder, deltaX, deltaY, rotate, scale);
             }
             GC.KeepAlive(this);
         }

@@ -112,7 +112,7 @@ namespace ZalveTia.Builder
                case CompressMode.CM_SaveMemoryCompress:
                     //用内存节省（JPEG）
                     GSC.GSBatchLOBImporter_IsQuickCompress(m_pBatchLOBImporter, 1);
-                    GSC.GSBatchLOBImporter_SetQuickCompressRate(m_pBatchLOBImporter, (float)0.75);
+                    GSC.GSBatchLOBImporter_SetQuickCompressRate(m_pBatchLOBImporter, 0.75f);
                            
                     break;
                // DXT path: quick compression is turned off, and texture quality and high-quality
@@ -153,7 +153,7 @@ namespace ZalveTia.Builder
                if (m_pBatchLOBImporter != null)
                {
                    // A nonzero native flag means the configuration file is generated.
-                   bool t = (GSC. GSBatchLOBImporter_IsCreateConfigFile(m_pBatchLOBImporter) == 0) ? false : true;
+                   bool t = GSC.GSBatchLOBImporter_IsCreateConfigFile(m_pBatchLOBImporter) != 0;
                    GC.KeepAlive(this);
                    return t;
                }
@@ -168,7 +168,7 @@ namespace ZalveTia.Builder
            {
                if (m_pBatchLOBImporter != null)
                {
-                   GSC.GSBatchLOBImporter_IsCreateConfigFile(m_pBatchLOBImporter, value == true ? (byte)1 : (byte)0);
+                   GSC.GSBatchLOBImporter_IsCreateConfigFile(m_pBatchLOBImporter, value ? (byte)1 : (byte)0);
                }
                GC.KeepAlive(this);
            }

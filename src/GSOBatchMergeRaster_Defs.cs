@@ -64,14 +64,12 @@ namespace ZalveTia.Builder
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool MergeToLRPImage()
         {
-            int bRet;
-
             // The native call returns an int where any nonzero value means success.
-            bRet = GSNativeExport.GSRasterMerge_MergeImage_And_SavetoScp(m_pBatchMergeRaster);
+            int bRet = GSNativeExport.GSRasterMerge_MergeImage_And_SavetoScp(m_pBatchMergeRaster);
 
             GC.KeepAlive(this);
 
-            return bRet == 0 ? false : true;
+            return bRet != 0;
         }
 
         /// <summary>
@@ -81,13 +79,11 @@ namespace ZalveTia.Builder
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool MergeToImage()
         {
-            int bRet;
-
-            bRet = GSNativeExport.GSRasterMerge_MergeImage(m_pBatchMergeRaster);
+            int bRet = GSNativeExport.GSRasterMerge_MergeImage(m_pBatchMergeRaster);
 
             GC.KeepAlive(this);
 
-            return bRet == 0 ? false : true;
+            return bRet != 0;
         }
 
         /// <summary>
@@ -97,13 +93,11 @@ namespace ZalveTia.Builder
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool MergeToLRPTerrain()
         {
-            int bRet;
-
-            bRet = GSNativeExport.GSRasterMerge_MergeTerrain_And_SavetoScp(m_pBatchMergeRaster);
+            int bRet = GSNativeExport.GSRasterMerge_MergeTerrain_And_SavetoScp(m_pBatchMergeRaster);
 
             GC.KeepAlive(this);
 
-            return bRet == 0 ? false : true;
+            return bRet != 0;
         }
 
         #endregion

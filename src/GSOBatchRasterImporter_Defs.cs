@@ -298,13 +298,13 @@ namespace ZalveTia.Builder
                     for (int i = 0; i < length; i++)
                     {
 
-                        pFeature = GSNativeExport.GSFeatureArray_GetAtIndex((GSC.GSFeatureArray*)features.gscHandle, i);
+                        pFeature = GSNativeExport.GSFeatureArray_GetAtIndex(features.gscHandle, i);
 
                         // Null entries from the native array are skipped, so the list can end up
                         // shorter than features.Length.
                         if (pFeature != null)
                         {
-                            GSNativeExport.GSFeatureList_Add(m_pFeatureList, pFeature, (uint)1);
+                            GSNativeExport.GSFeatureList_Add(m_pFeatureList, pFeature, 1);
                         }
                     }
 
@@ -330,13 +330,11 @@ namespace ZalveTia.Builder
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool HasEllipsoidTransParam()
         {
-            int bRet;
-
-            bRet = GSNativeExport.GSBatchRasterImporter_HasEllipsoidTransParam(m_pBatchRasterImporter);
+            int bRet = GSNativeExport.GSBatchRasterImporter_HasEllipsoidTransParam(m_pBatchRasterImporter);
 
             GC.KeepAlive(this);
 
-            return bRet == 0 ? false : true;
+            return bRet != 0;
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace ZalveTia.Builder
 
                     GC.KeepAlive(this);
 
-                    return bRet == 0 ? false : true;
+                    return bRet != 0;
                 }
                 else
                 {
@@ -87,7 +87,7 @@ namespace ZalveTia.Builder
 
                     GC.KeepAlive(this);
 
-                    return bRet == 0 ? false : true;
+                    return bRet != 0;
                 }
                 else
                 {

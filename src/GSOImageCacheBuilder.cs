@@ -42,7 +42,6 @@ namespace ZalveTia.Builder
             }
 
             GC.KeepAlive(this);
-            return;
         }
         
 
@@ -106,7 +105,7 @@ namespace ZalveTia.Builder
         public unsafe bool Build()
         {
             // A zero native result is reported as failure.
-            bool result = (GSC.GSImageCacheBuilder_Build(m_pImageCacheBuilder) == 0) ? false : true;
+            bool result = GSC.GSImageCacheBuilder_Build(m_pImageCacheBuilder) != 0;
             GC.KeepAlive(this);
             return result;
         }

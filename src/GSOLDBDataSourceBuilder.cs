@@ -68,7 +68,7 @@ namespace ZalveTia.Builder
             if (m_LDBBuilder != null)
             {
                 // The data source must not be null, since its handle is read before the call.
-                Module1.ata(m_LDBBuilder, (TORVORIO.GSDataSource*)dataSource.torvorioHandle);
+                Module1.ata(m_LDBBuilder, dataSource.torvorioHandle);
             }
             GC.KeepAlive(this);
         }

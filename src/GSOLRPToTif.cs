@@ -47,7 +47,7 @@ namespace ZalveTia.Builder
         public unsafe bool Build()
         {
             // A zero native result is reported as failure.
-            bool result = (GSC.GSLRPToTif_Build(_lrpToTif) == 0) ? false : true;
+            bool result = GSC.GSLRPToTif_Build(_lrpToTif) != 0;
             GC.KeepAlive(this);
             return result;
         }

@@ -137,7 +137,7 @@ namespace ZalveTia.Builder
                 if (m_pMergeRootNode != null)
                 { 
                     // The native setter takes a byte, so the boolean is passed as 1 or 0.
-                    GSC.GSMergeOpRoot_IsForceMerge(m_pMergeRootNode, (value == true) ? (byte)1 : (byte)0);
+                    GSC.GSMergeOpRoot_IsForceMerge(m_pMergeRootNode, value ? (byte)1 : (byte)0);
                 }
                 GC.KeepAlive(this);
             }
@@ -156,7 +156,7 @@ namespace ZalveTia.Builder
                 {
                     // Reading Process runs the LOD merge, so every read repeats the work; a zero
                     // result is reported as false.
-                    bool result = GSC.GSMergeOpRoot_MergeLOD(m_pMergeRootNode) ==0 ? false:true;
+                    bool result = GSC.GSMergeOpRoot_MergeLOD(m_pMergeRootNode) != 0;
                     GC.KeepAlive(this);
                     return result;
                 }

@@ -51,7 +51,7 @@ namespace ZalveTia.Builder
             get 
             {
                 // The native call returns a numeric flag; any nonzero value reads as true.
-                bool result = (GSC.GSModelConvertor_HasRotate(m_pModelConvetor) == 0) ? false : true;
+                bool result = GSC.GSModelConvertor_HasRotate(m_pModelConvetor) != 0;
                 // Keeps this wrapper reachable until the native call has returned, so a finalizer
                 // cannot release the native object while it is still in use.
                 GC.KeepAlive(this);
@@ -61,9 +61,9 @@ namespace ZalveTia.Builder
             set 
             {
                 if(m_pModelConvetor != null)
-                   GSC.GSModelConvertor_HasRotate(m_pModelConvetor, (value == true) ? (byte)1 : (byte)0);
+                   GSC.GSModelConvertor_HasRotate(m_pModelConvetor, value ? (byte)1 : (byte)0);
 
-                GC. KeepAlive(this);
+                GC.KeepAlive(this);
             }
         }
 
@@ -75,7 +75,7 @@ namespace ZalveTia.Builder
             [return:MarshalAs(UnmanagedType.U1)]
             get 
             {
-                bool result = (GSC.GSModelConvertor_IsUnitize(m_pModelConvetor) == 0) ? false : true;
+                bool result = GSC.GSModelConvertor_IsUnitize(m_pModelConvetor) != 0;
                 GC.KeepAlive(this);
                 return result;
             }
@@ -83,8 +83,8 @@ namespace ZalveTia.Builder
             set 
             {
                 if(m_pModelConvetor != null)
-                   GSC.GSModelConvertor_IsUnitize(m_pModelConvetor, (value == true) ? (byte)1: (byte)0);
-                GC. KeepAlive(this);
+                   GSC.GSModelConvertor_IsUnitize(m_pModelConvetor, value ? (byte)1 : (byte)0);
+                GC.KeepAlive(this);
             }
         }
 
@@ -97,7 +97,7 @@ namespace ZalveTia.Builder
             get{
                 // The converter pointer is cast to the shared data-processor type so the common
                 // escape query can read it.
-                bool result = (GSC.GSBuilderDataProcessor_GetEscape((GSC.GSBuilderDataProcessor*)m_pModelConvetor) == 0) ? false:true;
+                bool result = GSC.GSBuilderDataProcessor_GetEscape((GSC.GSBuilderDataProcessor*)m_pModelConvetor) != 0;
                 GC.KeepAlive(this);
                 return result;
             }
@@ -112,7 +112,6 @@ namespace ZalveTia.Builder
             // through BIDGetProgressInfoEvent.
             GSC.GSModelConvertor_StartTransport(m_pModelConvetor);
             GC.KeepAlive(this);
-            return;
         }
 
         /// <summary>

@@ -112,7 +112,7 @@ namespace ZalveTia.Builder
             GSC.GSPointCloudTo3DTilesBuilder_Start(m_lasTo3Dtiles, true);
             
             // A zero from End is reported as failure.
-            bool result = (GSC.GSPointCloudTo3DTilesBuilder_End(m_lasTo3Dtiles) == 0) ? false : true;
+            bool result = GSC.GSPointCloudTo3DTilesBuilder_End(m_lasTo3Dtiles) != 0;
 
             GC.KeepAlive(this);
 

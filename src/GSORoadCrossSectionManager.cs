@@ -60,8 +60,7 @@ namespace ZalveTia.Builder
            {
                if (_analysisCutFill != null)
                {
-                   float result;
-                   result = GSC.GSRoadCrossSectionManager_GeneratTifResolution(_analysisCutFill);
+                   float result = GSC.GSRoadCrossSectionManager_GeneratTifResolution(_analysisCutFill);
                    GC.KeepAlive(this);
                    return result;
                }
@@ -93,8 +92,7 @@ namespace ZalveTia.Builder
            {
                if (_analysisCutFill != null)
                {
-                   float result;
-                   result = GSC.GSRoadCrossSectionManager_GeneratTifDeltaZ(_analysisCutFill);
+                   float result = GSC.GSRoadCrossSectionManager_GeneratTifDeltaZ(_analysisCutFill);
                    GC.KeepAlive(this);
                    return result;
                }
