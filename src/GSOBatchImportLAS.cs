@@ -105,7 +105,7 @@ namespace ZalveTia.Builder
         #region IDisposable 成员
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // No finalizer path is shown, so only an explicit Dispose releases the native object.
+            // There is no finalizer, so only an explicit Dispose releases the native object.
             if (disposing)
             {
                 #region Managed Cleanup

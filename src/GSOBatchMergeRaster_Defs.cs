@@ -143,7 +143,7 @@ namespace ZalveTia.Builder
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                // Only a getter exists here; the field is written elsewhere in the class.
+                // Only a getter exists, and nothing in the class writes the field.
                 return m_bEscape;
             }
         }

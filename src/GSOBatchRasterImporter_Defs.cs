@@ -43,10 +43,10 @@ namespace ZalveTia.Builder
         private List<int> m_arrBandIndexes;
 
         /// <summary>
-        /// Holds an Enum_ColorWindowsType value stored as int; the StetchType property casts it to
-        /// and from Enum_StetchType.
+        /// Holds an Enum_StetchType value stored as int; the StetchType property casts it to and
+        /// from the enum.
         /// </summary>
-        private int m_nStretchType;//Enum_ColorWindowsType
+        private int m_nStretchType;//Enum_StetchType
         private float m_fStretchClipMin;
         private float m_fStretchClipMax;
         private float m_fStretchGama;

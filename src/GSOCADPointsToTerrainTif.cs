@@ -12,8 +12,7 @@ namespace ZalveTia.Builder
     public partial class GSOCADPointsToTerrainTif : IDisposable
     {
         /// <summary>
-        /// Native converter; the settings below stay in managed fields and are not forwarded by the
-        /// code shown.
+        /// Native converter; the settings below stay in managed fields and are not forwarded to it.
         /// </summary>
         unsafe TORVORIO.GSCADPointsToTerrainTif* m_CadToTifConvertor;
 

@@ -113,8 +113,7 @@ namespace ZalveTia.Builder
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Both branches release the native builder, so finalization also releases it, unlike
-            // the other builders here.
+            // Both branches release the native builder, so finalization also releases it.
             if (disposing)
             {
                 this.WillClearResource();

@@ -86,7 +86,7 @@ namespace ZalveTia.Builder
         }
 
         /// <summary>
-        /// Stored but not read by any member shown.
+        /// Nothing sets it and no member reads it.
         /// </summary>
         ulong m_eventID;
 

@@ -20,7 +20,7 @@ namespace ZalveTia.Builder
         private unsafe GSC.GSPointCloudTo3DTilesBuilder* m_lasTo3Dtiles = null;
 
         /// <summary>
-        /// Nothing shown sets this field, so Escape stays false unless set elsewhere in the class.
+        /// Nothing sets this field, so Escape stays false.
         /// </summary>
         private bool m_bEscape = false;
         private ulong m_eventID;

@@ -56,8 +56,7 @@ namespace ZalveTia.Builder
 
         #region IDisposable 成员
         /// <summary>
-        /// Only the disposing path releases the native object; no separate finalizer path is shown
-        /// here.
+        /// Only the disposing path releases the native object; the class has no finalizer.
         /// </summary>
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
